@@ -40,7 +40,7 @@ public class CBAssetEditor
 	    int flags = GetXCodeProjectFlags(CodeSignatureHelper.CBSecurityFramework);
 		Debug.Log("flags " + flags);
 	    CBPostProcessHelper.getInstance().updateXCodeProject(path, flags);
-	    string ChartBoostDataPath = Application.dataPath + "/ChartBoostSDK/CBPlugin/";
+	    string ChartBoostDataPath = Application.dataPath + "/ChartboostSDK/CBPlugin/";
 	    CBPostProcessHelper.getInstance().updatePBXtoSDK(path, ChartBoostDataPath);
 	    if(assetsAdded)
 	    {
