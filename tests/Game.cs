@@ -17,6 +17,12 @@ static class Game {
 		Frames (2 * Dt);
 	}
 
+	// The level scene, started, with its turret placement.
+	public static TurretPlacement Level() {
+		Load (1);
+		return Find<TurretPlacement> ();
+	}
+
 	public static void Frames(float seconds) {
 		for (float t = 0f; t < seconds - 1e-4f; t += Dt) Host.Step (Dt);
 	}

@@ -5,14 +5,9 @@ using Xunit;
 
 public class PlacementTests {
 
-	static TurretPlacement Level() {
-		Game.Load (1);
-		return Game.Find<TurretPlacement> ();
-	}
-
 	[Fact]
 	public void BuildModeShowsTilesAndAClickedTileOpensTheBuildMenu() {
-		TurretPlacement tp = Level ();
+		TurretPlacement tp = Game.Level ();
 		GameManager.instance.money = 120;
 		tp.ToggleBuildMode ();
 		Assert.True (tp.placeableTilesContainer.gameObject.activeSelf);
@@ -38,7 +33,7 @@ public class PlacementTests {
 
 	[Fact]
 	public void BuyConfirmSpendsAndPlacesCancelRemovesThePreview() {
-		TurretPlacement tp = Level ();
+		TurretPlacement tp = Game.Level ();
 		Placeable p = Game.Select (tp, 0);
 		tp.PrepareTurretForBuy (0);
 		Assert.Equal ("BUY?", tp.confirmWindowText.text);
@@ -61,7 +56,7 @@ public class PlacementTests {
 
 	[Fact]
 	public void UpgradesChargeEachTierUntilMaxedOutAndNeedTheMoney() {
-		TurretPlacement tp = Level ();
+		TurretPlacement tp = Game.Level ();
 		GameManager.instance.money = 600;
 		Placeable p = Game.Build (tp, 0, 0);
 		Button[] bts = tp.upgradeTurretMenuUpgradesParent.GetComponentsInChildren<Button> ();
@@ -86,7 +81,7 @@ public class PlacementTests {
 
 	[Fact]
 	public void SellRefundsTheCurrentTiersSellCostAndEmptiesTheTile() {
-		TurretPlacement tp = Level ();
+		TurretPlacement tp = Game.Level ();
 		Placeable p = Game.Build (tp, 0, 0);
 		tp.LevelUpTurret (1);
 		Turret turret = p.currentTurret;

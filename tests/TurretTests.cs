@@ -4,11 +4,6 @@ using Xunit;
 // Turrets on tile 0, at (2, 0, 4), with slow viruses on the path at z = 2.
 public class TurretTests {
 
-	static TurretPlacement Level() {
-		Game.Load (1);
-		return Game.Find<TurretPlacement> ();
-	}
-
 	static Virus Slow(float x, float speed) {
 		Virus v = Game.Spawn (3, new Vector3 (x, 0f, 2f), 2);
 		v.speed = speed;
@@ -17,7 +12,7 @@ public class TurretTests {
 
 	[Fact]
 	public void CapacitorHitsTheFirstVirusInRangeEveryCooldown() {
-		Game.Build (Level (), 0, 0);
+		Game.Build (Game.Level (), 0, 0);
 		Virus first = Slow (2f, 0.2f), second = Slow (1f, 0.2f);
 		Game.Frames (Game.Dt);
 		Assert.Equal (45f, first.healthBar.value);
@@ -29,7 +24,7 @@ public class TurretTests {
 
 	[Fact]
 	public void InductorMissileDamagesTheFirstVirusAndShakesTheCamera() {
-		Game.Build (Level (), 0, 1);
+		Game.Build (Game.Level (), 0, 1);
 		Game.Frames (0.5f);
 		Vector3 rest = Camera.main.transform.position;
 		Virus v = Slow (2f, 0.2f);
@@ -45,7 +40,7 @@ public class TurretTests {
 
 	[Fact]
 	public void ResistorSlowsVirusesInRangeAndMultipliesTheirDamage() {
-		Game.Build (Level (), 0, 2);
+		Game.Build (Game.Level (), 0, 2);
 		Virus v = Slow (2f, 2f);
 		Game.Frames (Game.Dt);
 		Assert.Equal (1f, v.GetSpeed ());
@@ -56,7 +51,7 @@ public class TurretTests {
 
 	[Fact]
 	public void ThermalTrapStunsTheNextVirusNotStunnedAndPays() {
-		TurretPlacement tp = Level ();
+		TurretPlacement tp = Game.Level ();
 		Virus stunned = Slow (1f, 0f), target = Slow (3.5f, 0f);
 		Game.Frames (Game.Dt);
 		stunned.Stun (100f);
