@@ -65,6 +65,8 @@ public class Capacitor : MonoBehaviour {
 		// Stop attacking when deselected or destroyed (just on placement because when theyre destroyed theyre already deselected, so place to stop attacking)
 		if (attacking)
 			StartStopAttacking (false);
+		// No exit message comes while off: drop the queue, on enabling the viruses in range enter again
+		foreach (GameObject g in virusQueue.ToArray ()) RemoveVirus (g);
 	}
 
 	void SetColliderRadius(float radius) {

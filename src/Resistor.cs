@@ -34,6 +34,8 @@ public class Resistor : MonoBehaviour
 		{
 			StartStopSlowing (false);
 		}
+		// No exit message comes while off: viruses in range leave as if they walked out
+		foreach (GameObject g in virusQueue.ToArray ()) OnTriggerExit (g.collider);
 	}
 
 	void StartStopSlowing(bool state)
@@ -81,6 +83,7 @@ public class Resistor : MonoBehaviour
 			// 1 restores normal damage on leaving the range.
 			virus.SetBonusDamage(1f);
 			virus.ChangeHealthbarColor(false);
+			virus.SetSpeed(1f);
 			virus.OnVirusDead -= RemoveVirus;
 			RemoveVirus(other.gameObject);
 		}

@@ -20,6 +20,14 @@ public class TurretTests {
 		Game.Frames (0.6f);
 		Assert.Equal (40f, first.healthBar.value);
 		Assert.Equal (50f, second.healthBar.value);
+
+		// Switched off and on again, it takes up the viruses in range and attacks again
+		GameObject capacitor = Game.Find<Capacitor> ().gameObject;
+		capacitor.SetActive (false);
+		Game.Frames (Game.Dt);
+		capacitor.SetActive (true);
+		Game.Frames (0.6f);
+		Assert.True (first.healthBar.value < 40f);
 	}
 
 	[Fact]
@@ -47,6 +55,20 @@ public class TurretTests {
 		Assert.Equal (v.infectColor, v.healthBarFill.color);
 		v.TakeDamage (10);
 		Assert.Equal (35f, v.healthBar.value);
+
+		// The resistor going off, or the virus leaving its range, ends the slow and the bonus damage
+		GameObject resistor = Game.Find<Resistor> ().gameObject;
+		resistor.SetActive (false);
+		Assert.Equal (2f, v.GetSpeed ());
+		v.TakeDamage (10);
+		Assert.Equal (25f, v.healthBar.value);
+		Game.Frames (Game.Dt);
+		resistor.SetActive (true);
+		Game.Frames (Game.Dt);
+		Assert.Equal (1f, v.GetSpeed ());
+		v.transform.position = new Vector3 (20f, 0f, 2f);
+		Game.Frames (Game.Dt);
+		Assert.Equal (2f, v.GetSpeed ());
 	}
 
 	[Fact]
