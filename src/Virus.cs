@@ -147,12 +147,12 @@ public class Virus : MonoBehaviour
 		if (_health <= 0)
 		{
 			// VirusDeath sets isDead before its first yield, so only the first lethal hit pays
-			// money.
+			// money and kills.
 			if (!isDead)
 			{
 				GameManager.instance.AddMoney (moneyPerKill);				
+				Kill();
 			}
-			Kill();
 		}
 	}
 

@@ -41,6 +41,8 @@ public class LevelTests {
 		Game.Frames (Game.Dt);
 		Virus v = Spawner ().activeViruses[0].GetComponent<Virus> ();
 		v.TakeDamage (1000);
+		// A hit during the death animation kills no second time
+		v.TakeDamage (1000);
 		Assert.Equal (money + v.moneyPerKill, gm.money);
 		Assert.Equal (kills + 1, PlayerPrefs.GetInt ("VirusesKilled"));
 		Game.Frames (1f);
