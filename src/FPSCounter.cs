@@ -18,9 +18,8 @@ public class FPSCounter : MonoBehaviour
 		{
 			fps = frameCount / dt ;
 			frameCount = 0;
-			// Subtracts the interval instead of resetting, so leftover time carries over. For
-			// example, dt 0.27 becomes 0.02.
-			dt -= 1/updateRate;
+			// Reset with the frame count, so each reading covers only its own frames.
+			dt = 0;
 			fpsText.text = fps.ToString();
 		}
 	}

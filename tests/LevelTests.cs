@@ -109,7 +109,7 @@ public class LevelTests {
 	public void FpsCounterWritesTheFramesPerSecond() {
 		Game.Load (1);
 		Game.Frames (1f);
-		// 20 frames a second, give or take the time carried over between updates
+		// 20 frames a second
 		Assert.InRange (float.Parse (Game.Find<FPSCounter> ().fpsText.text, System.Globalization.CultureInfo.InvariantCulture), 16f, 21f);
 	}
 
