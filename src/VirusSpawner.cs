@@ -180,12 +180,12 @@ public class VirusSpawner : MonoBehaviour
         // 9 viruses per set.
         wave.numberOfSets = (currentWave / setsIncreaseEveryXWaves) + 1;
         wave.virusesPerSet = Mathf.RoundToInt(Random.Range((float)currentWave, currentWave * virusesPerSetPercent)) - (currentWave / setsIncreaseEveryXWaves);
-        // With defaults: 0.5 - 0.5 / 50 = 0.49 s, never below 0.1.
-        wave.pauseBetweenVirusesInSet = pauseBetweenVirusesInSetInitValue - (pauseBetweenVirusesInSetInitValue / pauseBetweenVirusesInSetDecreaseByCurrentWave);
+        // With defaults, wave 10 gives 0.5 - 10 / 50 = 0.3 s, never below 0.1.
+        wave.pauseBetweenVirusesInSet = pauseBetweenVirusesInSetInitValue - (currentWave / pauseBetweenVirusesInSetDecreaseByCurrentWave);
         if (wave.pauseBetweenVirusesInSet < 0.1f)
             wave.pauseBetweenVirusesInSet = 0.1f;
-        // With defaults: 1.5 - 1.5 / 50 = 1.47 s, never below 0.5.
-        wave.pauseBetweenSets = pauseBetweenSetsInitValue - (pauseBetweenSetsInitValue / pauseBetweenSetsDecreaseByCurrentWave);
+        // With defaults, wave 10 gives 1.5 - 10 / 50 = 1.3 s, never below 0.5.
+        wave.pauseBetweenSets = pauseBetweenSetsInitValue - (currentWave / pauseBetweenSetsDecreaseByCurrentWave);
         if (wave.pauseBetweenSets < 0.5f)
             wave.pauseBetweenSets = 0.5f;
     }
