@@ -47,7 +47,7 @@ public class VirusSpawner : MonoBehaviour
         // Runs at wave 0. NextWave increments before generating, so the first spawned wave is wave
         // 1.
         GenerateWave();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < availableViruses.Length; i++)
         {
             availableViruses[i] = new List<GameObject>();
         }
